@@ -1,0 +1,84 @@
+using System.Collections.Generic;
+using System.Collections;
+using System.ComponentModel;
+using Rennevio.Mobile.UI.Primitives;
+using Rennevio.Mobile.UI.Templating;
+
+namespace Rennevio.Mobile.UI.Controls
+{
+    public class ItemsControl : DrawingContainer
+    {
+        private IList _items;
+        private IDataTemplate _itemTemplate;
+
+        /// <summary>
+        /// Starts with an empty observable list so Children tracks edits from the start.
+        /// </summary>
+        public ItemsControl(IDrawingHost host) : base(host)
+        {
+            var items = new ObservableList();
+            this.Items = items;
+            this.LayoutEngine = new StackLayout();
+        }
+
+        public IList Items
+        {
+            get { return _items; }
+            set
+            {
+                // A handler attached to a previously assigned list is never removed, so that list
+                // keeps raising events into this control.
+                _items = value;
+
+                if (_items is ObservableList) ((ObservableList)_items).ItemsChanged += Items_ItemsChanged;
+                
+                // A Reset rebuilds every child from the new list. A null list would fail in the
+                // foreach.
+                this.Items_ItemsChanged(this, new ListChangedEventArgs(ListChangedType.Reset, 0));
+            }
+        }
+
+        public IDataTemplate ItemTemplate
+        {
+            get { return _itemTemplate; }
+            set { _itemTemplate = value; }
+        }
+        
+        /// <summary>
+        /// Keeps Children index-aligned with Items. Change types not listed here, such as
+        /// ItemChanged or ItemMoved, are ignored.
+        /// </summary>
+        private void Items_ItemsChanged(object sender, ListChangedEventArgs e)
+        {
+            switch (e.ListChangedType)
+            {
+                case ListChangedType.ItemAdded:
+                    var newElement = CreateTemplate(this.Items[e.NewIndex]);
+                    this.Children.Insert(e.NewIndex, newElement);
+                    break;
+                case ListChangedType.ItemDeleted:
+                    // For a deletion the removed position is carried in NewIndex.
+                    this.Children.RemoveAt(e.NewIndex);
+                    break;
+                case ListChangedType.Reset:
+                    this.Children.Clear();
+                    foreach (var item in this.Items)
+                    {
+                        var element = CreateTemplate(item);
+                        this.Children.Add(element);
+                    }
+                    break;
+            }
+        }
+
+        private DrawingElement CreateTemplate(object dataItem)
+        {
+            var template = this.ItemTemplate;
+
+            // With no ItemTemplate, each item falls back to a new DefaultDataTemplate.
+            if (template == null) template = new DefaultDataTemplate();
+
+            return template.ApplyTemplate(dataItem, Host.Dpi);
+        }
+    }
+}
