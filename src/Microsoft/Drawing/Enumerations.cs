@@ -22,6 +22,13 @@ namespace Microsoft.Drawing
         AC_SRC_OVER = 0,
     }
 
+    /// <summary>
+    /// Pixel format of an imaging bitmap.
+    /// </summary>
+    public enum PixelFormatID
+    {
+    }
+
     public enum InterpolationHint
     {
         InterpolationHintDefault = 0,

@@ -39,6 +39,15 @@ namespace Microsoft.Drawing
                       out IImage thumbImage);
     }
 
+    /// <summary>
+    /// The imaging factory that ImagingFactory.GetImaging creates.
+    /// </summary>
+    [ComImport, ComVisible(true), InterfaceType(ComInterfaceType.InterfaceIsIUnknown),
+    Guid("327ABDA7-072B-11D3-9D7B-0000F81EF32E")]
+    public interface IImagingFactory
+    {
+    }
+
     [ComImport, ComVisible(true), InterfaceType(ComInterfaceType.InterfaceIsIUnknown),
     Guid("327ABDAA-072B-11D3-9D7B-0000F81EF32E")]
     public interface IBitmapImage

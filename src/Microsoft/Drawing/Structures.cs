@@ -8,6 +8,11 @@ namespace Microsoft.Drawing
     /// </summary>
     public struct BlendFunction
     {
+        /// <summary>
+        /// The only blend operation: the source is placed over the destination.
+        /// </summary>
+        public const byte AC_SRC_OVER = (byte)BlendOperation.AC_SRC_OVER;
+
         public byte BlendOp;
         public byte BlendFlags;
         public byte SourceConstantAlpha;

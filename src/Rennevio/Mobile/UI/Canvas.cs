@@ -5,6 +5,7 @@ using Rennevio.Mobile.UI.Primitives;
 using System;
 using System.Drawing;
 using Rennevio.Mobile.UI.Easings;
+using Rennevio.Mobile.UI.Transitions;
 
 namespace Rennevio.Mobile.UI
 {
@@ -141,8 +142,17 @@ namespace Rennevio.Mobile.UI
 
         public void Fade(DrawingContainer newView, TimeSpan duration, IEasingFunction function)
         {
-          
-       
+            var transition = new FadeTransition
+            {
+                OldView = View,
+                NewView = newView,
+                Duration = duration,
+                EasingFunction = function
+            };
+            using (Graphics g = CreateGraphics())
+                transition.Start(new GraphicsContext(g));
+
+            ShowView(newView);
         }
 
         /// <summary>
@@ -208,6 +218,11 @@ namespace Rennevio.Mobile.UI
             _offGraphics.Dispose();
             _offGraphics = anotherGraphics;
             offScreen.Dispose();
+            ShowView(newView);
+        }
+
+        private void ShowView(DrawingContainer newView)
+        {
             if (View != newView)
             {
                 // The old view's children are cleared before it is replaced, so that view must not
@@ -223,7 +238,7 @@ namespace Rennevio.Mobile.UI
             base.OnMouseDown(e);
             // Only the view's direct children are tested; a context with no Graphics is enough for
             // hit testing.
-            var element = View.Children.HitTest(new Point(e.X, e.Y), new GraphicsContext(null, View));
+            var element = View.Children.HitTest(new Point(e.X, e.Y), new GraphicsContext((Graphics)null, View));
             // Stored even when null, so moves after a tap on empty space reach no element.
             _selectedElement = element;
             if (element != null)
@@ -236,9 +251,8 @@ namespace Rennevio.Mobile.UI
         protected override void OnMouseUp(MouseEventArgs e)
         {
             base.OnMouseUp(e);
-            // The release goes to the element under the finger now, which may not be the one that
-            // got the press.
-            var element = View.Children.HitTest(new Point(e.X, e.Y), new GraphicsContext(null, View));
+            // The release goes to the element that got the press, wherever the finger is now.
+            var element = _selectedElement;
             if (element != null)
             {
                 _selectedElement = null;

@@ -32,12 +32,14 @@ namespace Rennevio.Mobile.UI
         }
 
         /// <summary>
-        /// Only Parent is cleared here, and CollectionChanged is not raised.
+        /// Parent is cleared here, and CollectionChanged is raised as on insertion.
         /// </summary>
         protected override void RemoveItem(int index)
         {
             Items[index].Parent = null;
             base.RemoveItem(index);
+            if (CollectionChanged != null)
+                CollectionChanged(this, EventArgs.Empty);
         }
         
         /// <summary>
@@ -50,7 +52,7 @@ namespace Rennevio.Mobile.UI
             {
                 if (element.IsHitTestVisible)
                 {
-                    var childContext = new GraphicsContext(null, element);
+                    var childContext = new GraphicsContext((Graphics)null, element);
                     // The tap point is run through the element's reverse transform before testing
                     // the element and its children.
                     var point = childContext.TransformedPointsReverse(new Point[] { hitPoint })[0];

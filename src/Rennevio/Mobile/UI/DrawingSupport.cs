@@ -107,7 +107,7 @@ namespace Rennevio.Mobile.UI
             logFont.Quality = LogFontQuality.ClearType;
             logFont.PitchAndFamily = 0;
             
-            return Font.FromLogFont(logFont);
+            return new Font(logFont.FaceName, -logFont.Height, GraphicsUnit.Pixel);
         }
 
         public static Dpi GetDpi(Graphics graphics)

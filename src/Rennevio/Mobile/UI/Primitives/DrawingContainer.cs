@@ -40,7 +40,7 @@ namespace Rennevio.Mobile.UI.Primitives
         /// </summary>
         public override bool HitTest(Point hitPoint, GraphicsContext context)
         {
-            GraphicsContext newContext = new GraphicsContext(null, this);
+            GraphicsContext newContext = new GraphicsContext((Graphics)null, this);
             var child = Children.HitTest(hitPoint, newContext);
             return child != null;
         }

@@ -15,6 +15,19 @@ namespace Rennevio.Mobile.UI.Primitives
         /// </summary>
         public override Size LayoutChildren(IList<DrawingElement> children, Size availableSize)
         {
+            return ArrangeChildren(children, availableSize, true);
+        }
+
+        /// <summary>
+        /// The size that LayoutChildren's rows take, without moving any child.
+        /// </summary>
+        public override Size MeasureChildren(IList<DrawingElement> children, Size availableSize)
+        {
+            return ArrangeChildren(children, availableSize, false);
+        }
+
+        private Size ArrangeChildren(IList<DrawingElement> children, Size availableSize, bool moveChildren)
+        {
             int x = this.Margin.Left;
             int y = this.Margin.Top;
             int maxHeight = 0;
@@ -27,19 +40,20 @@ namespace Rennevio.Mobile.UI.Primitives
                     x + e.Size.Width + this.Padding.Width > availableSize.Width - Margin.Right)
                 {
                     x = this.Margin.Left;
-                    // The row height already includes Padding.Height from line 92, so rows are
-                    // spaced by the tallest child plus twice the vertical padding.
-                    y += maxHeight + this.Padding.Height;
+                    // The row height already includes Padding.Height, so rows are spaced by the
+                    // tallest child plus the vertical padding once.
+                    y += maxHeight;
                     maxHeight = 0;
                 }
 
-                e.Position = new Point(x + this.Padding.Left, y + this.Padding.Top);
+                if (moveChildren)
+                    e.Position = new Point(x + this.Padding.Left, y + this.Padding.Top);
                 x += e.Size.Width + this.Padding.Width;
                 if (e.Size.Height + this.Padding.Height > maxHeight) maxHeight = e.Size.Height + this.Padding.Height;
-                if (x + e.Size.Width + this.Padding.Width > maxWidth) maxWidth = x + e.Size.Width + this.Padding.Width;
+                if (x > maxWidth) maxWidth = x;
             }
             
-            return new Size(maxWidth + Margin.Right, y + this.Padding.Bottom + Margin.Bottom);
+            return new Size(maxWidth + Margin.Right, y + maxHeight + Margin.Bottom);
         }
     }
 }

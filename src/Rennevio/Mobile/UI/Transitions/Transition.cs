@@ -93,7 +93,7 @@ namespace Rennevio.Mobile.UI.Transitions
                 var startTick = Environment.TickCount;
                 var startOffset = Point.Empty;
                 
-                // This brush belongs to OldView but is disposed after the loop.
+                // This brush belongs to OldView, so it is left for the view to dispose.
                 var backBrush = OldView.Background;
 
                 while (!loopComplete)
@@ -120,8 +120,6 @@ namespace Rennevio.Mobile.UI.Transitions
                     // copy the composite bitmap to the active graphics object
                     screenGraphics.DrawImage(compositeBitmap, 0, 0);
                 }
-
-                backBrush.Dispose();
             }
             
             oldViewBitmapGraphics.Dispose();
