@@ -23,7 +23,8 @@ namespace Rennevio.Mobile.UI.Primitives
             // At 0 degrees the radius is the half-width, and at 90 degrees it is the half-height.
             var calculatedRadius = Size.Height/2 + ((Size.Width/2) - (Size.Height/2))*(float)Math.Abs(Math.Cos(DrawingSupport.DegToRad(angle)));
 
-            return relativeDistance < calculatedRadius;
+            // At the centre itself the angle, and so the radius, is NaN; the centre is inside.
+            return relativeDistance == 0 || relativeDistance < calculatedRadius;
         }
 
         /// <summary>
