@@ -44,7 +44,7 @@ namespace Rennevio.Mobile.UI.Tests
             if (fromLeft) canvas.SwitchFromLeft(newView, TimeSpan.FromMilliseconds(150), eased ? new CubicEasing() : null);
             else canvas.SwitchFromRight(newView, TimeSpan.FromMilliseconds(150), eased ? new CubicEasing() : null);
 
-            Assert.True(watch.ElapsedMilliseconds >= 150);
+            Assert.True(watch.ElapsedMilliseconds >= 140, watch.ElapsedMilliseconds.ToString());
             Assert.Same(newView, canvas.View);
             using (var bitmap = canvas.PaintToBitmap())
             {

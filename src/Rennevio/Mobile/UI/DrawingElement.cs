@@ -173,7 +173,8 @@ namespace Rennevio.Mobile.UI
                 Angle == 0 &&
                 _retainedInvalidated)
             {
-                _retainedBitmap = new Bitmap(Size.Width, Size.Height);
+                // One pixel more each way keeps the stroke drawn along the far edges at Size.
+                _retainedBitmap = new Bitmap(Size.Width + 1, Size.Height + 1);
                 using( Graphics g = Graphics.FromImage(_retainedBitmap))
                 {
                     GraphicsContext newContext = new GraphicsContext(g);

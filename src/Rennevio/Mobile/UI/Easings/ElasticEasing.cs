@@ -31,8 +31,8 @@ namespace Rennevio.Mobile.UI.Easings
 
         private float Ease(float actualValue)
         {
-            // Edge case
-            if (actualValue < 0.0F || actualValue > 1.0F)
+            // Edge case: the ends, and anything past them, stay as they are
+            if (actualValue <= 0.0F || actualValue >= 1.0F)
             {
                 return actualValue;
             }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Drawing;
 using Rennevio.Mobile.UI.Animations;
 using Rennevio.Mobile.UI.Easings;
@@ -80,7 +81,8 @@ namespace Rennevio.Mobile.UI.Primitives
             }
             else
             {
-                child.Position = childPosition;
+                // The same property that the animation would move.
+                TypeDescriptor.GetProperties(child)[propertyName].SetValue(child, childPosition);
             }
             // Size is only assigned when it changes, because each set runs OnResize, which
             // invalidates retained bits and makes containers lay out again.
