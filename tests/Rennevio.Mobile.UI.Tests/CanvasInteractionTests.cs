@@ -20,12 +20,12 @@ namespace Rennevio.Mobile.UI.Tests
     /// </summary>
     public class CanvasInteractionTests
     {
-        private static DrawingPanel ViewWithSquare(Canvas canvas, Color color, Brush background = null)
+        private static DrawingPanel ViewWithSquare(Canvas canvas, Brush background)
         {
             var view = new DrawingPanel(canvas) { Size = canvas.Size };
             view.Children.Add(new RectangleElement
             {
-                Position = new Point(50, 50), Size = new Size(100, 100), Background = background ?? new SolidBrush(color)
+                Position = new Point(50, 50), Size = new Size(100, 100), Background = background
             });
             return view;
         }
@@ -38,7 +38,7 @@ namespace Rennevio.Mobile.UI.Tests
             var canvas = new TestCanvas();
             canvas.View.Children.Add(new RectangleElement { Size = new Size(200, 200), Background = new SolidBrush(Color.Green) });
             canvas.PaintToBitmap().Dispose();
-            var newView = ViewWithSquare(canvas, Color.Blue);
+            var newView = ViewWithSquare(canvas, new SolidBrush(Color.Blue));
 
             var watch = Stopwatch.StartNew();
             if (fromLeft) canvas.SwitchFromLeft(newView, TimeSpan.FromMilliseconds(150), eased ? new CubicEasing() : null);
@@ -58,7 +58,7 @@ namespace Rennevio.Mobile.UI.Tests
         {
             var canvas = new TestCanvas();
             canvas.View.Children.Add(new RectangleElement { Size = new Size(200, 200), Background = new SolidBrush(Color.Green) });
-            var newView = ViewWithSquare(canvas, Color.Empty, DrawingElement.DefaultBackground);
+            var newView = ViewWithSquare(canvas, DrawingElement.DefaultBackground);
 
             canvas.Fade(newView, TimeSpan.FromMilliseconds(100), new SineWaveEasing());
 
@@ -78,8 +78,8 @@ namespace Rennevio.Mobile.UI.Tests
         {
             var canvas = new TestCanvas();
             var transition = (Transition)Activator.CreateInstance(type);
-            transition.OldView = ViewWithSquare(canvas, Color.Green);
-            transition.NewView = ViewWithSquare(canvas, Color.Blue);
+            transition.OldView = ViewWithSquare(canvas, new SolidBrush(Color.Green));
+            transition.NewView = ViewWithSquare(canvas, new SolidBrush(Color.Blue));
             transition.OldView.Background = null;
             transition.Duration = TimeSpan.FromMilliseconds(100);
             if (transition is SlideTransition) ((SlideTransition)transition).Offset = new Point(-200, 0);
