@@ -19,7 +19,6 @@ namespace Rennevio.Mobile.UI.Tests
         {
             BackColor = Color.White;
             Size = new Size(width, height);
-            View.Size = Size;
             var form = new Form { ClientSize = Size };
             form.Controls.Add(this);
         }
@@ -39,10 +38,14 @@ namespace Rennevio.Mobile.UI.Tests
             OnMouseUp(new MouseEventArgs(MouseButtons.Left, 1, x, y, 0));
         }
 
-        public Bitmap PaintToBitmap()
+        /// <summary>
+        /// Paints the clip rectangle, the whole client area by default, as a repaint would.
+        /// </summary>
+        public Bitmap PaintToBitmap(Rectangle? clip = null)
         {
             var bitmap = new Bitmap(Width, Height);
-            DrawToBitmap(bitmap, new Rectangle(0, 0, Width, Height));
+            using (var graphics = Graphics.FromImage(bitmap))
+                OnPaint(new PaintEventArgs(graphics, clip ?? ClientRectangle));
             return bitmap;
         }
 

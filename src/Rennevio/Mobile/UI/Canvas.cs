@@ -85,8 +85,8 @@ namespace Rennevio.Mobile.UI
                                      e.ClipRectangle.Width,
                                      e.ClipRectangle.Height
                            ));
-            // The buffer is made once at the control's size when it is first painted; it is not
-            // recreated when the control is resized.
+            // The buffer is made at the control's size when it is first painted; OnResize makes it
+            // again at each new size.
             if (_offBitmap == null)
             {
                 _offBitmap = new Bitmap(Width, Height);
@@ -124,6 +124,24 @@ namespace Rennevio.Mobile.UI
             // pixel for pixel with the client area.
             e.Graphics.DrawImage(_offBitmap, e.ClipRectangle, e.ClipRectangle, GraphicsUnit.Pixel);
             LogMessage("Completed Canvas OnPaint...");
+        }
+
+        /// <summary>
+        /// Keeps the view and the paint buffer at the client area's size. An empty client area (a
+        /// minimized form) keeps the buffer it has.
+        /// </summary>
+        protected override void OnResize(EventArgs e)
+        {
+            base.OnResize(e);
+            View.Size = ClientSize;
+            if (_offBitmap != null && Width > 0 && Height > 0)
+            {
+                _offGraphics.Dispose();
+                _offBitmap.Dispose();
+                _offBitmap = new Bitmap(Width, Height);
+                _offGraphics = Graphics.FromImage(_offBitmap);
+                Invalidate();
+            }
         }
 
         /// <summary>
