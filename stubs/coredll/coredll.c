@@ -14,12 +14,13 @@ typedef void GpBrush;
 typedef void GpImage;
 typedef void GpImageAttributes;
 typedef struct { int X, Y, Width, Height; } GpRect;
+typedef struct { int X, Y; } GpPoint;
 typedef struct { float m[5][5]; } ColorMatrix;
 
 extern int GdipGetDC(GpGraphics *graphics, void **hdc);
 extern int GdipReleaseDC(GpGraphics *graphics, void *hdc);
-extern int GdipCreateLineBrushFromRectI(const GpRect *rect, uint32_t color1, uint32_t color2,
-                                        int mode, int wrapMode, GpBrush **brush);
+extern int GdipCreateLineBrushI(const GpPoint *point1, const GpPoint *point2, uint32_t color1,
+                                uint32_t color2, int wrapMode, GpBrush **brush);
 extern int GdipFillRectangleI(GpGraphics *graphics, GpBrush *brush, int x, int y, int w, int h);
 extern int GdipDeleteBrush(GpBrush *brush);
 extern int GdipCreateImageAttributes(GpImageAttributes **attributes);
@@ -66,11 +67,11 @@ int GradientFill(void *hdc, const TRIVERTEX *vertices, uint32_t vertexCount,
         GpBrush *brush = 0;
         if (rect.Width <= 0 || rect.Height <= 0)
             continue;
-        /* The brush reaches one pixel past the rectangle so the last row or column keeps the
-           end colour instead of wrapping back to the start. */
-        GpRect brushRect = { rect.X, rect.Y, rect.Width + (mode == 0), rect.Height + (mode == 1) };
-        ok = GdipCreateLineBrushFromRectI(&brushRect, vertex_argb(a), vertex_argb(b), (int)mode, 0,
-                                          &brush) == 0
+        /* The brush runs along the fill direction alone, from the upper-left vertex's colour to
+           the lower-right's, whatever the rectangle's other side. */
+        GpPoint start = { rect.X, rect.Y };
+        GpPoint end = { mode == 0 ? b->x : rect.X, mode == 1 ? b->y : rect.Y };
+        ok = GdipCreateLineBrushI(&start, &end, vertex_argb(a), vertex_argb(b), 0, &brush) == 0
              && GdipFillRectangleI(hdc, brush, rect.X, rect.Y, rect.Width, rect.Height) == 0;
         if (brush)
             GdipDeleteBrush(brush);

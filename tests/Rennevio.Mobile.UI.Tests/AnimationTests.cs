@@ -117,16 +117,19 @@ namespace Rennevio.Mobile.UI.Tests
         public void RetainedElementDrawsTheSameFromItsKeptBits()
         {
             var canvas = new TestCanvas();
-            canvas.View.Children.Add(new RectangleElement
+            var panel = new DrawingPanel(canvas) { Position = new Point(100, 40), Size = new Size(80, 80) };
+            canvas.View.Children.Add(panel);
+            panel.Children.Add(new RectangleElement
             {
-                Position = new Point(20, 20), Size = new Size(40, 40), Background = new SolidBrush(Color.Blue), IsRetained = true
+                Position = new Point(10, 10), Size = new Size(40, 40), Background = new SolidBrush(Color.Blue), IsRetained = true
             });
 
             using (var live = canvas.PaintToBitmap())
             using (var retained = canvas.PaintToBitmap())
             {
-                for (int x = 10; x < 70; x++)
-                    for (int y = 10; y < 70; y++)
+                Assert.Equal(Color.Blue.ToArgb(), live.GetPixel(130, 70).ToArgb());
+                for (int x = 0; x < 200; x++)
+                    for (int y = 0; y < 200; y++)
                         Assert.True(live.GetPixel(x, y) == retained.GetPixel(x, y), x + "," + y);
             }
         }

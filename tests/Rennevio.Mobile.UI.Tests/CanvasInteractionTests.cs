@@ -172,16 +172,22 @@ namespace Rennevio.Mobile.UI.Tests
         {
             var canvas = new TestCanvas();
             var element = new RectangleElement { Position = new Point(10, 10), Size = new Size(40, 40) };
-            element.Behaviors.Add(new DragBehavior { DragAxis = ScrollBars.Horizontal, AllowSlide = false });
+            element.Behaviors.Add(new DragBehavior { DragAxis = ScrollBars.Horizontal });
             canvas.View.Children.Add(element);
 
             canvas.MouseDownAt(20, 20);
+            canvas.MouseMoveTo(30, 20);
+            Thread.Sleep(50);
             canvas.MouseMoveTo(50, 120);
             Assert.Equal(new Point(40, 10), element.Position);
-            // Released off the element, the drag ends there: later moves leave it.
+            // Released off the element after a quick diagonal move, it slides on along X alone.
             canvas.MouseUpAt(50, 120);
+            TestCanvas.PumpUntil(() => false, 1200);
+            var slid = element.Position;
+            Assert.True(slid.X > 40 && slid.Y == 10, slid.ToString());
+            // The drag ends there: later moves leave it.
             canvas.MouseMoveTo(150, 20);
-            Assert.Equal(new Point(40, 10), element.Position);
+            Assert.Equal(slid, element.Position);
         }
 
         [Theory]

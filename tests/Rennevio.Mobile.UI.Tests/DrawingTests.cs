@@ -17,19 +17,20 @@ namespace Rennevio.Mobile.UI.Tests
         [InlineData(FillDirection.LeftToRight)]
         public void GradientRectangleFillsFromStartToEndColor(FillDirection direction)
         {
+            // Narrow across the fill direction, so the gradient must not depend on that side.
+            bool vertical = direction == FillDirection.TopToBottom;
             var canvas = new TestCanvas();
             canvas.View.Children.Add(new GradientRectangleElement
             {
-                Position = new Point(0, 0), Size = new Size(100, 100),
+                Position = new Point(0, 0), Size = vertical ? new Size(8, 100) : new Size(100, 8),
                 StartColor = Color.Red, EndColor = Color.Blue, FillDirection = direction
             });
 
             using (var bitmap = canvas.PaintToBitmap())
             {
-                bool vertical = direction == FillDirection.TopToBottom;
-                Color start = bitmap.GetPixel(vertical ? 50 : 0, vertical ? 0 : 50);
-                Color middle = bitmap.GetPixel(50, 50);
-                Color end = bitmap.GetPixel(vertical ? 50 : 99, vertical ? 99 : 50);
+                Color start = bitmap.GetPixel(vertical ? 4 : 0, vertical ? 0 : 4);
+                Color middle = bitmap.GetPixel(vertical ? 4 : 50, vertical ? 50 : 4);
+                Color end = bitmap.GetPixel(vertical ? 4 : 99, vertical ? 99 : 4);
                 // Across the gradient the colour changes; along it, it stays.
                 Color across = bitmap.GetPixel(vertical ? 0 : 50, vertical ? 50 : 0);
 

@@ -1,3 +1,4 @@
+using System;
 using System.Collections;
 using System.Drawing;
 using System.Linq;
@@ -68,11 +69,16 @@ namespace Rennevio.Mobile.UI.Tests
             }
         }
 
-        [Fact]
-        public void AnimatedLayoutMovesChildrenThroughTheAnimationManager()
+        [Theory]
+        [InlineData(typeof(StackLayout))]
+        [InlineData(typeof(WrapLayout))]
+        public void AnimatedLayoutMovesChildrenThroughTheAnimationManager(Type type)
         {
-            var panel = Panel(new TestCanvas(), new StackLayout { AnimateMovements = true, AnimationEasing = new CubicEasing() },
-                              new Size(30, 20), new Size(30, 20));
+            var layout = (LayoutEngine)Activator.CreateInstance(type);
+            layout.AnimateMovements = true;
+            layout.AnimationEasing = new CubicEasing();
+            // In a panel of no width, WrapLayout puts each child on a row of its own, as a stack.
+            var panel = Panel(new TestCanvas(), layout, new Size(30, 20), new Size(30, 20));
 
             Assert.Equal(new Point(0, 0), panel.Children[1].Position);
             TestCanvas.PumpUntil(() => panel.Children[1].Position == new Point(0, 20));
@@ -112,6 +118,10 @@ namespace Rennevio.Mobile.UI.Tests
             list.Items = new ObservableList(new object[] { 15, 25 });
             Assert.All(list.Children, c => Assert.IsType<EllipseElement>(c));
             Assert.Equal(new[] { new Point(0, 0), new Point(0, 15) }, Positions(list));
+
+            // The replaced list no longer reaches the control.
+            items.Add("stale");
+            Assert.Equal(2, list.Children.Count);
         }
     }
 }

@@ -149,8 +149,10 @@ namespace Rennevio.Mobile.UI
             if (IsRetained &&
                 !_retainedInvalidated && _retainedBitmap!= null)
             {
-                // The retained bitmap is drawn at Position without Transforms or Angle applied.
-                context.Graphics.DrawImage(_retainedBitmap, Position.X, Position.Y);
+                // The retained bitmap is drawn at the element's origin as the context places it,
+                // without rotation or scaling.
+                var origin = context.TransformedPoints(new[] { Point.Empty })[0];
+                context.Graphics.DrawImage(_retainedBitmap, origin.X, origin.Y);
             }
                
             // We don't have a rerained bitmap, so render in real time.

@@ -170,10 +170,11 @@ namespace Rennevio.Mobile.UI.Behaviors
                         PointAnimation slideAnimation = new PointAnimation(sender, @"Position", new System.TimeSpan(0, 0, 0, 0, 1000));
 
                         // Travel distance grows with the square of speed: at 0.5 px/ms the element
-                        // slides 1000 * 0.25 = 250 pixels.
+                        // slides 1000 * 0.25 = 250 pixels. Axes not allowed by DragAxis are held,
+                        // as in the move.
                         slideAnimation.FinalValue = new Point(
-                                (int)(_selectedElement.Position.X + (Math.Cos(DrawingSupport.DegToRad(angle)) * 1000.0 * speed * speed)),
-                                (int)(_selectedElement.Position.Y + (Math.Sin(DrawingSupport.DegToRad(angle)) * 1000.0 * speed * speed)));
+                                (int)(_selectedElement.Position.X + (this.DragAxis == ScrollBars.Both || this.DragAxis == ScrollBars.Horizontal ? Math.Cos(DrawingSupport.DegToRad(angle)) * 1000.0 * speed * speed : 0)),
+                                (int)(_selectedElement.Position.Y + (this.DragAxis == ScrollBars.Both || this.DragAxis == ScrollBars.Vertical ? Math.Sin(DrawingSupport.DegToRad(angle)) * 1000.0 * speed * speed : 0)));
 
                         slideAnimation.EasingFunction = new CubicEasing();
                         // The slide runs for 1 second with cubic ease-out, so it decelerates

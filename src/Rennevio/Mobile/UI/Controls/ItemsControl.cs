@@ -26,8 +26,8 @@ namespace Rennevio.Mobile.UI.Controls
             get { return _items; }
             set
             {
-                // A handler attached to a previously assigned list is never removed, so that list
-                // keeps raising events into this control.
+                // The list being replaced stops raising events into this control.
+                if (_items is ObservableList) ((ObservableList)_items).ItemsChanged -= Items_ItemsChanged;
                 _items = value;
 
                 if (_items is ObservableList) ((ObservableList)_items).ItemsChanged += Items_ItemsChanged;

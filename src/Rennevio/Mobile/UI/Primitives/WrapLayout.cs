@@ -47,7 +47,7 @@ namespace Rennevio.Mobile.UI.Primitives
                 }
 
                 if (moveChildren)
-                    e.Position = new Point(x + this.Padding.Left, y + this.Padding.Top);
+                    PositionChild(e, new Point(x + this.Padding.Left, y + this.Padding.Top), e.Size);
                 x += e.Size.Width + this.Padding.Width;
                 if (e.Size.Height + this.Padding.Height > maxHeight) maxHeight = e.Size.Height + this.Padding.Height;
                 if (x > maxWidth) maxWidth = x;
