@@ -31,13 +31,13 @@ namespace Rennevio.Mobile.UI.Tests
         }
 
         [Theory]
-        [InlineData(true, true)]
-        [InlineData(false, false)]
-        public void SwitchSlidesTheNewViewInOverTheDuration(bool fromLeft, bool eased)
+        [InlineData(true, true, true)]
+        [InlineData(false, false, false)]
+        public void SwitchSlidesTheNewViewInOverTheDuration(bool fromLeft, bool eased, bool painted)
         {
             var canvas = new TestCanvas();
             canvas.View.Children.Add(new RectangleElement { Size = new Size(200, 200), Background = new SolidBrush(Color.Green) });
-            canvas.PaintToBitmap().Dispose();
+            if (painted) canvas.PaintToBitmap().Dispose();
             var newView = ViewWithSquare(canvas, new SolidBrush(Color.Blue));
 
             var watch = Stopwatch.StartNew();
@@ -205,6 +205,9 @@ namespace Rennevio.Mobile.UI.Tests
             Thread.Sleep(30);
             canvas.MouseMoveTo(45, 25);
             if (!quick) Thread.Sleep(1100);
+            canvas.MouseUpAt(45, 25);
+            // A tap straight after the release starts no slide of its own.
+            canvas.MouseDownAt(45, 25);
             canvas.MouseUpAt(45, 25);
             TestCanvas.PumpUntil(() => false, 1200);
 

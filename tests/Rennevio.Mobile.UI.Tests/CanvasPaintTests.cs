@@ -24,6 +24,27 @@ namespace Rennevio.Mobile.UI.Tests
         }
 
         [Fact]
+        public void InvalidatedElementInsideATurnedPanelRepaintsWhereItIsDrawn()
+        {
+            var canvas = new TestCanvas();
+            // Turned by 90 degrees about its centre (120,120), the panel stands from (100,20) to (140,220).
+            var panel = new DrawingPanel(canvas) { Position = new Point(20, 100), Size = new Size(200, 40), Angle = 90 };
+            var element = new RectangleElement { Size = new Size(20, 20), Background = new SolidBrush(Color.Blue) };
+            panel.Children.Add(element);
+            canvas.View.Children.Add(panel);
+            using (var form = canvas.FindForm())
+            {
+                form.Show();
+                canvas.PaintToBitmap().Dispose();
+
+                element.Background = new SolidBrush(Color.Green);
+                canvas.Invalidate(element);
+                using (var bitmap = canvas.PaintToBitmap(canvas.Invalidated))
+                    Assert.Equal(Color.Green.ToArgb(), bitmap.GetPixel(130, 30).ToArgb());
+            }
+        }
+
+        [Fact]
         public void CanvasViewAndBufferFollowItsSize()
         {
             var canvas = new TestCanvas { Dock = DockStyle.Fill };

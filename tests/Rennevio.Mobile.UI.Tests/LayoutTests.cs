@@ -111,6 +111,10 @@ namespace Rennevio.Mobile.UI.Tests
             Assert.Equal(new[] { "one", "three" }, list.Children.Cast<TextElement>().Select(t => t.Text));
             Assert.Equal(new[] { new Point(0, 0), new Point(0, 30) }, Positions(list));
 
+            items[1] = "four";
+            Assert.Equal(new[] { "one", "four" }, list.Children.Cast<TextElement>().Select(t => t.Text));
+            Assert.Equal(new[] { new Point(0, 0), new Point(0, 30) }, Positions(list));
+
             items.Clear();
             Assert.Empty(list.Children);
 

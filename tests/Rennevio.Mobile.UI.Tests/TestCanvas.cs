@@ -23,6 +23,17 @@ namespace Rennevio.Mobile.UI.Tests
             form.Controls.Add(this);
         }
 
+        /// <summary>
+        /// The area the last Invalidate asked to repaint.
+        /// </summary>
+        public Rectangle Invalidated { get; private set; }
+
+        protected override void OnInvalidated(InvalidateEventArgs e)
+        {
+            Invalidated = e.InvalidRect;
+            base.OnInvalidated(e);
+        }
+
         public void MouseDownAt(int x, int y)
         {
             OnMouseDown(new MouseEventArgs(MouseButtons.Left, 1, x, y, 0));

@@ -96,7 +96,8 @@ namespace Rennevio.Mobile.UI
             {
                 // Clipping to the dirty rectangle means elements repaint only where they were
                 // invalidated, and the copy below moves just that area.
-                _offGraphics.Clip = new Region(e.ClipRectangle);
+                using (var clip = new Region(e.ClipRectangle))
+                    _offGraphics.Clip = clip;
 
                 if (BackgroundImage == null)
                     _offGraphics.Clear(this.BackColor);
@@ -219,7 +220,8 @@ namespace Rennevio.Mobile.UI
                     else if (offset.X > 0 && newOffView.X > offset.X)
                         graphics.FillRectangle(brush, 0, 0, newOffView.X - Width, Height);
 
-                    graphics.DrawImage(_offBitmap, newOffView.X, newOffView.Y);
+                    // Before the first paint there is no old buffer to slide out.
+                    if (_offBitmap != null) graphics.DrawImage(_offBitmap, newOffView.X, newOffView.Y);
                     graphics.DrawImage(anotherBitmap, offset.X < 0 
                                                       ? newOffView.X + Width : newOffView.X - Width, 
                                                       newOffView.Y);
@@ -231,9 +233,9 @@ namespace Rennevio.Mobile.UI
             
             // The newly rendered bitmap and its graphics become the paint buffer, so the next
             // OnPaint draws straight onto the new view.
-            _offBitmap.Dispose();
+            if (_offBitmap != null) _offBitmap.Dispose();
             _offBitmap = anotherBitmap;
-            _offGraphics.Dispose();
+            if (_offGraphics != null) _offGraphics.Dispose();
             _offGraphics = anotherGraphics;
             offScreen.Dispose();
             ShowView(newView);

@@ -176,6 +176,7 @@ namespace Rennevio.Mobile.UI
                 _retainedInvalidated)
             {
                 // One pixel more each way keeps the stroke drawn along the far edges at Size.
+                if (_retainedBitmap != null) _retainedBitmap.Dispose();
                 _retainedBitmap = new Bitmap(Size.Width + 1, Size.Height + 1);
                 using( Graphics g = Graphics.FromImage(_retainedBitmap))
                 {

@@ -34,17 +34,19 @@ namespace Rennevio.Mobile.UI
         /// </summary>
         private void AddElementTransforms(DrawingElement drawingElement)
         {
+            // Each element's transforms pivot on that element's own centre.
+            var center = new Point((int)(drawingElement.Size.Width * RenderOrigin.X), (int)(drawingElement.Size.Height * RenderOrigin.Y));
             if (drawingElement.Position != Point.Empty)
                 this.Transforms.Insert(0, new TranslateTransform(drawingElement.Position));
             if (drawingElement.Angle != 0 && drawingElement.SupportsRotation)
-                this.Transforms.Insert(0, new RotateTransform(drawingElement.Angle) { RenderCenter = RenderCenter });
+                this.Transforms.Insert(0, new RotateTransform(drawingElement.Angle) { RenderCenter = center });
 
             foreach (Transforms.Transform t in drawingElement.Transforms.Reverse())
             {
                 this.Transforms.Insert(0, t);
                 // The shared transform objects get this element's centre, so rendering with
                 // another element changes their RenderCenter.
-                t.RenderCenter = RenderCenter;
+                t.RenderCenter = center;
             }
         }
 

@@ -119,7 +119,7 @@ namespace Rennevio.Mobile.UI.Animations
             var currentTick = Environment.TickCount;
 
             // This subtraction on ints keeps the right elapsed time if TickCount wraps.
-            var tickDelta = currentTick - StartTick.Value;
+            var tickDelta = currentTick - (int)StartTick.Value;
 
             // A zero Duration makes this infinity (or NaN at the first tick), and the animation
             // stops on the first Step.
@@ -127,7 +127,7 @@ namespace Rennevio.Mobile.UI.Animations
 
             // Stop runs before easing so the last applied value uses a progress of exactly 1, not
             // an overshoot.
-            if (PercentageComplete >= 1f) Stop();
+            if (PercentageComplete >= 1f || float.IsNaN(PercentageComplete)) Stop();
             if (EasingFunction != null) AdjustedPercentageComplete = EasingFunction.EasedValue(PercentageComplete);
             else AdjustedPercentageComplete = PercentageComplete;
 

@@ -156,7 +156,7 @@ namespace Rennevio.Mobile.UI.Behaviors
 
                 // A slide needs a second-last sample within the last second. A zero tick means no
                 // sample was recorded.
-                if (this.AllowSlide == true && (_lastMoveTick - _secondLastMoveTick < 1000) && _lastMoveTick > 0 && _secondLastMoveTick > 0)
+                if (this.AllowSlide == true && (_lastMoveTick - _secondLastMoveTick < 1000) && _lastMoveTick != 0 && _secondLastMoveTick != 0)
                 {
                     float timeDiff = _lastMoveTick - _secondLastMoveTick;
                     float distance = DrawingSupport.DistanceBetweenPoints(_secondLastMove, _lastMove);
@@ -189,6 +189,7 @@ namespace Rennevio.Mobile.UI.Behaviors
             _isMouseDown = false;
             _lastMoveTick = 0;
             _lastMove = Point.Empty;
+            _secondLastMoveTick = 0;
         }
     }
 }

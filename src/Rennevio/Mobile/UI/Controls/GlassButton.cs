@@ -100,11 +100,14 @@ namespace Rennevio.Mobile.UI.Controls
 
 
             // Draw highlight and border
-            context.Graphics.FillRectangle(new SolidBrush(Color.FromArgb(133, 133, 133)), rectangle.X, rectangle.Y, rectangle.Width, 2);
-            context.Graphics.DrawRectangle(new Pen(Color.Black), rectangle);
+            using (Brush highlight = new SolidBrush(Color.FromArgb(133, 133, 133)))
+                context.Graphics.FillRectangle(highlight, rectangle.X, rectangle.Y, rectangle.Width, 2);
+            using (Pen black = new Pen(Color.Black))
+                context.Graphics.DrawRectangle(black, rectangle);
             // Shrinking by one pixel draws the gray inner border just inside the black outer one.
             rectangle.Inflate(-1, -1);
-            context.Graphics.DrawRectangle(new Pen(Color.Gray), rectangle);
+            using (Pen gray = new Pen(Color.Gray))
+                context.Graphics.DrawRectangle(gray, rectangle);
         }
 
         /// <summary>

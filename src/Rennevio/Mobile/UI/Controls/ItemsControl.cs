@@ -32,8 +32,7 @@ namespace Rennevio.Mobile.UI.Controls
 
                 if (_items is ObservableList) ((ObservableList)_items).ItemsChanged += Items_ItemsChanged;
                 
-                // A Reset rebuilds every child from the new list. A null list would fail in the
-                // foreach.
+                // A Reset rebuilds every child from the new list; a null list leaves no children.
                 this.Items_ItemsChanged(this, new ListChangedEventArgs(ListChangedType.Reset, 0));
             }
         }
@@ -46,7 +45,7 @@ namespace Rennevio.Mobile.UI.Controls
         
         /// <summary>
         /// Keeps Children index-aligned with Items. Change types not listed here, such as
-        /// ItemChanged or ItemMoved, are ignored.
+        /// ItemMoved, are ignored.
         /// </summary>
         private void Items_ItemsChanged(object sender, ListChangedEventArgs e)
         {
@@ -60,9 +59,13 @@ namespace Rennevio.Mobile.UI.Controls
                     // For a deletion the removed position is carried in NewIndex.
                     this.Children.RemoveAt(e.NewIndex);
                     break;
+                case ListChangedType.ItemChanged:
+                    this.Children.RemoveAt(e.NewIndex);
+                    this.Children.Insert(e.NewIndex, CreateTemplate(this.Items[e.NewIndex]));
+                    break;
                 case ListChangedType.Reset:
                     this.Children.Clear();
-                    foreach (var item in this.Items)
+                    foreach (var item in this.Items ?? new object[0])
                     {
                         var element = CreateTemplate(item);
                         this.Children.Add(element);

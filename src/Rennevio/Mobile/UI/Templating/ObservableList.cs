@@ -37,8 +37,6 @@ namespace Rennevio.Mobile.UI.Templating
             }
             set
             {
-                // Replacing an item raises no ItemsChanged event, because only insert, remove and
-                // clear are overridden.
                 base.List[index] = value;
             }
         }
@@ -76,6 +74,15 @@ namespace Rennevio.Mobile.UI.Templating
         {
             base.OnRemoveComplete(index, value);
             this.OnItemsChanged(new ListChangedEventArgs(ListChangedType.ItemDeleted, index));
+        }
+
+        /// <summary>
+        /// Trigger when an item is replaced
+        /// </summary>
+        protected override void OnSetComplete(int index, object oldValue, object newValue)
+        {
+            base.OnSetComplete(index, oldValue, newValue);
+            this.OnItemsChanged(new ListChangedEventArgs(ListChangedType.ItemChanged, index));
         }
 
         /// <summary>
