@@ -32,7 +32,7 @@ namespace Rennevio.Mobile.UI
         private Dpi _dpi;
 
         // Event handlers
-        private EventHandler<SelectedElementEventArgs> SelectedElement;
+        private EventHandler<SelectedElementEventArgs> _elementSelected;
        
         /// <summary>
         /// Initializes a new instance of the Canvas class.
@@ -48,8 +48,8 @@ namespace Rennevio.Mobile.UI
         // Event publisher
         public event EventHandler<SelectedElementEventArgs> ElementSelected
         {
-            add { SelectedElement += value; }
-            remove { SelectedElement -= value; }
+            add { _elementSelected += value; }
+            remove { _elementSelected -= value; }
         }
         
         public DrawingContainer View { get; set; }
@@ -183,10 +183,10 @@ namespace Rennevio.Mobile.UI
         {
             Bitmap offScreen = new Bitmap(ClientRectangle.Width, ClientRectangle.Height);
 
-            Bitmap anotherBitmap = new Bitmap(ClientRectangle.Width, ClientRectangle.Height);
-            Graphics anotherGraphics = Graphics.FromImage(anotherBitmap);
-            anotherGraphics.Clear(this.BackColor);
-            GraphicsContext context = new GraphicsContext(anotherGraphics, newView);
+            Bitmap newViewBitmap = new Bitmap(ClientRectangle.Width, ClientRectangle.Height);
+            Graphics newViewGraphics = Graphics.FromImage(newViewBitmap);
+            newViewGraphics.Clear(this.BackColor);
+            GraphicsContext context = new GraphicsContext(newViewGraphics, newView);
             newView.Render(context);
 
             using (Graphics g = CreateGraphics())
@@ -222,7 +222,7 @@ namespace Rennevio.Mobile.UI
 
                     // Before the first paint there is no old buffer to slide out.
                     if (_offBitmap != null) graphics.DrawImage(_offBitmap, newOffView.X, newOffView.Y);
-                    graphics.DrawImage(anotherBitmap, offset.X < 0 
+                    graphics.DrawImage(newViewBitmap, offset.X < 0 
                                                       ? newOffView.X + Width : newOffView.X - Width, 
                                                       newOffView.Y);
 
@@ -234,9 +234,9 @@ namespace Rennevio.Mobile.UI
             // The newly rendered bitmap and its graphics become the paint buffer, so the next
             // OnPaint draws straight onto the new view.
             if (_offBitmap != null) _offBitmap.Dispose();
-            _offBitmap = anotherBitmap;
+            _offBitmap = newViewBitmap;
             if (_offGraphics != null) _offGraphics.Dispose();
-            _offGraphics = anotherGraphics;
+            _offGraphics = newViewGraphics;
             offScreen.Dispose();
             ShowView(newView);
         }
@@ -292,7 +292,7 @@ namespace Rennevio.Mobile.UI
        
         protected virtual void OnSelectedElement(SelectedElementEventArgs e)
         {
-            var handler = SelectedElement;
+            var handler = _elementSelected;
             if (handler != null)
                 handler(this, e);
         }

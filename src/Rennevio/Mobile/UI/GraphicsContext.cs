@@ -58,17 +58,17 @@ namespace Rennevio.Mobile.UI
         public GraphicsContext(DrawingElement drawingElement) : this((Graphics)null)
         {
             this.RenderCenter = new Point((int)(drawingElement.Size.Width * RenderOrigin.X), (int)(drawingElement.Size.Height * RenderOrigin.Y));
-            GetTransformsForParent(drawingElement);
+            AddTransformsFromRoot(drawingElement);
         }
 
-        private void GetTransformsForParent(DrawingElement parentElement)
+        private void AddTransformsFromRoot(DrawingElement drawingElement)
         {
             // The root is handled first. Later elements insert at the front, so the deepest
             // element's transforms apply first and the root's apply last.
-            if (parentElement.Parent != null)
-                GetTransformsForParent(parentElement.Parent);
+            if (drawingElement.Parent != null)
+                AddTransformsFromRoot(drawingElement.Parent);
 
-            AddElementTransforms(parentElement);
+            AddElementTransforms(drawingElement);
         }
 
         public GraphicsContext(Graphics graphics)

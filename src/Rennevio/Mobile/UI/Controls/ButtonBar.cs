@@ -169,11 +169,11 @@ namespace Rennevio.Mobile.UI.Controls
             {
                 new Point(frameSize.Width + frameImageSize.Width / 2, Size.Height / 2)
             };
-            Point[] p = context.TransformedPoints(framePoints);
+            Point[] frameCenter = context.TransformedPoints(framePoints);
 
             context.Graphics.DrawImage(Resources.ButtonFrame,
-                                       new Rectangle(p[0].X - frameImageSize.Width / 2,
-                                                     p[0].Y - frameImageSize.Height / 2,
+                                       new Rectangle(frameCenter[0].X - frameImageSize.Width / 2,
+                                                     frameCenter[0].Y - frameImageSize.Height / 2,
                                                      frameImageSize.Width,
                                                      frameImageSize.Height),
                                        new Rectangle(0, 0, Resources.ButtonFrame.Width, Resources.ButtonFrame.Height),
@@ -186,19 +186,19 @@ namespace Rennevio.Mobile.UI.Controls
                     (int)(Resources.ButtonFrame.Width * 0.75 * context.Graphics.DpiX / 192.0),
                     (int)(Resources.ButtonFrame.Height * 0.75 * context.Graphics.DpiX / 192.0));
                 context.Graphics.DrawImageTransparent(Image,
-                                                      new Rectangle(p[0].X - imageSize.Width / 2,
-                                                                    p[0].Y - imageSize.Height / 2,
+                                                      new Rectangle(frameCenter[0].X - imageSize.Width / 2,
+                                                                    frameCenter[0].Y - imageSize.Height / 2,
                                                                     imageSize.Width,
                                                                     imageSize.Height));
             }
 
-            using (Pen p1 = new Pen(Color.Gray))
+            using (Pen dashPen = new Pen(Color.Gray))
             {
-                p1.DashStyle = DashStyle.Dash;
+                dashPen.DashStyle = DashStyle.Dash;
 
-                context.Graphics.DrawLine(p1, transformedPoints[0].X, transformedPoints[0].Y, transformedPoints[1].X,
+                context.Graphics.DrawLine(dashPen, transformedPoints[0].X, transformedPoints[0].Y, transformedPoints[1].X,
                                           transformedPoints[1].Y);
-                context.Graphics.DrawLine(p1, transformedPoints[3].X, transformedPoints[3].Y, transformedPoints[2].X,
+                context.Graphics.DrawLine(dashPen, transformedPoints[3].X, transformedPoints[3].Y, transformedPoints[2].X,
                                           transformedPoints[2].Y);
             }
 
@@ -217,11 +217,11 @@ namespace Rennevio.Mobile.UI.Controls
                              new Point(points[0].X + frameSize.Width * 2 + frameImageSize.Width, points[0].Y + (int)(Size.Height * 0.125f)),
                              new Point(points[0].X + frameSize.Width * 2 + frameImageSize.Width, points[0].Y + (int)(Size.Height * 0.55f))
                          };
-                    Point[] transformedPoint2 = context.TransformedPoints(points);
+                    Point[] transformedTextPoints = context.TransformedPoints(points);
 
                     // NoClip lets rotated text draw past its layout box.
-                    context.Graphics.DrawString(Text, font, IsPressed ? PressedForeground : Foreground, transformedPoint2[0].X, transformedPoint2[0].Y, new StringFormat(StringFormatFlags.NoClip));
-                    context.Graphics.DrawString(SecondaryText, secondaryFont, IsPressed ? SecondaryPressedForeground : SecondaryForeground, transformedPoint2[1].X, transformedPoint2[1].Y, new StringFormat(StringFormatFlags.NoClip));
+                    context.Graphics.DrawString(Text, font, IsPressed ? PressedForeground : Foreground, transformedTextPoints[0].X, transformedTextPoints[0].Y, new StringFormat(StringFormatFlags.NoClip));
+                    context.Graphics.DrawString(SecondaryText, secondaryFont, IsPressed ? SecondaryPressedForeground : SecondaryForeground, transformedTextPoints[1].X, transformedTextPoints[1].Y, new StringFormat(StringFormatFlags.NoClip));
                 }
             }
             else

@@ -28,14 +28,14 @@ namespace Rennevio.Mobile.UI.Primitives
             float degreesPerElement = maxDegrees / children.Count;
             // The radii are half the space left after the largest child, so even the largest child
             // stays inside the bounds once it is centred on its point.
-            int x = (availableSize.Width - children.Max(d => d.Size.Width)) / 2;
-            int y = (availableSize.Height - children.Max(d => d.Size.Height)) / 2;
+            int radiusX = (availableSize.Width - children.Max(d => d.Size.Width)) / 2;
+            int radiusY = (availableSize.Height - children.Max(d => d.Size.Height)) / 2;
 
             foreach (DrawingElement e in children)
             {
                 Point position = new Point(
-                    (int)((availableSize.Width / 2) + (x * Math.Cos(DrawingSupport.DegToRad(currentDegrees)))),
-                    (int)((availableSize.Height / 2) + (y * Math.Sin(DrawingSupport.DegToRad(currentDegrees)))));
+                    (int)((availableSize.Width / 2) + (radiusX * Math.Cos(DrawingSupport.DegToRad(currentDegrees)))),
+                    (int)((availableSize.Height / 2) + (radiusY * Math.Sin(DrawingSupport.DegToRad(currentDegrees)))));
 
                 currentDegrees += degreesPerElement;
 

@@ -11,30 +11,30 @@ namespace Rennevio.Mobile.UI.Primitives
     {
         public override Size MeasureChildren(IList<DrawingElement> children, Size availableSize)
         {
-            var availableSizeMutated = new Size();
+            var stackSize = new Size();
 
             foreach (var child in children)
             {
-                availableSizeMutated.Width = System.Math.Max(availableSizeMutated.Width, child.Size.Width);
-                availableSizeMutated.Height +=  child.Size.Height; 
+                stackSize.Width = System.Math.Max(stackSize.Width, child.Size.Width);
+                stackSize.Height +=  child.Size.Height; 
             }
 
-            return availableSizeMutated;
+            return stackSize;
         }
 
         public override Size LayoutChildren(IList<DrawingElement> children, Size availableSize)
         {
-           var availableSizeMutated = new Size();
+           var stackSize = new Size();
 
             foreach (var child in children)
             {
                 // The running height before adding this child is its top. With animated moves the
                 // child reaches that place later.
-                PositionChild(child, new Point(0, availableSizeMutated.Height), child.Size);
-                availableSizeMutated.Width = System.Math.Max(availableSizeMutated.Width, child.Size.Width);
-                availableSizeMutated.Height +=  child.Size.Height; 
+                PositionChild(child, new Point(0, stackSize.Height), child.Size);
+                stackSize.Width = System.Math.Max(stackSize.Width, child.Size.Width);
+                stackSize.Height +=  child.Size.Height; 
             }
-            return availableSizeMutated;
+            return stackSize;
         }
     }
 }

@@ -56,10 +56,10 @@ namespace Rennevio.Mobile.UI.Transforms
             {
                 // Example: center (10,10), point (20,10), scale 2 gives (30,10); scale 0.5 then
                 // gives (20,10) again.
-                var p1 = points[i];
-                var p = new Point(p1.X - center.X, p1.Y - center.Y);
-                result[i].X = (int)(p.X * scaleX + center.X);
-                result[i].Y = (int)(p.Y * scaleY + center.Y);
+                var point = points[i];
+                var offset = new Point(point.X - center.X, point.Y - center.Y);
+                result[i].X = (int)(offset.X * scaleX + center.X);
+                result[i].Y = (int)(offset.Y * scaleY + center.Y);
             }
             return result;
         }
