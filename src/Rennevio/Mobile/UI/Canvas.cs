@@ -193,23 +193,20 @@ namespace Rennevio.Mobile.UI
             using (Graphics graphics = Graphics.FromImage(offScreen))
             {
                 bool cancel = false;
-                int i = 0;
                 var start = Environment.TickCount;
-                Point offView = Point.Empty;
                 var brush = new SolidBrush(this.BackColor);
 
                 while (!cancel)
                 {
-                    i++;
                     // Phase is the time elapsed divided by the duration in milliseconds, capped at
                     // 1 so the last frame lands exactly on the offset.
                     var phase = Math.Min((float)(Environment.TickCount - start) 
-                                   / (float)(duration.Ticks / TimeSpan.TicksPerMillisecond), 1f);
+                                   / (duration.Ticks / TimeSpan.TicksPerMillisecond), 1f);
 
                     var easedPhase = function != null ? function.EasedValue(phase) : phase;
 
-                    var newOffView = new Point(offView.X + (int)(offset.X * easedPhase),
-                                               offView.Y + (int)(offset.Y * easedPhase));
+                    var newOffView = new Point((int)(offset.X * easedPhase),
+                                               (int)(offset.Y * easedPhase));
 
                     cancel = (phase == 1);
                     // Easings that overshoot can push the offset past a full width; these fills

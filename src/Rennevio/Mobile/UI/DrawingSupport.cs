@@ -155,7 +155,7 @@ namespace Rennevio.Mobile.UI
         /// </summary>
         public float AspectRatio
         {
-            get { return (float) X/(float) Y; }
+            get { return (float) X/Y; }
         }
     }
 

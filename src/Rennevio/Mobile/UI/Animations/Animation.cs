@@ -123,7 +123,7 @@ namespace Rennevio.Mobile.UI.Animations
 
             // A zero Duration makes this infinity (or NaN at the first tick), and the animation
             // stops on the first Step.
-            PercentageComplete = ((float)tickDelta) / ((float) Duration.TotalMilliseconds);
+            PercentageComplete = tickDelta / (float)Duration.TotalMilliseconds;
 
             // Stop runs before easing so the last applied value uses a progress of exactly 1, not
             // an overshoot.

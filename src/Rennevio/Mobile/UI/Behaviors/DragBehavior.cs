@@ -126,7 +126,7 @@ namespace Rennevio.Mobile.UI.Behaviors
 
                 _selectedElement.Host.Invalidate(_selectedElement);
 
-                int currentTick = System.Environment.TickCount;
+                int currentTick = Environment.TickCount;
                 Point currentMove = new Point(e.X, e.Y);
 
                 // Samples are recorded only when both tick and position change. This keeps the two
@@ -152,7 +152,7 @@ namespace Rennevio.Mobile.UI.Behaviors
             {
                 // Release time replaces the last-move tick, so the slide speed covers the time
                 // from the second-last move up to the release.
-                _lastMoveTick = System.Environment.TickCount;
+                _lastMoveTick = Environment.TickCount;
 
                 // A slide needs a second-last sample within the last second. A zero tick means no
                 // sample was recorded.
@@ -167,7 +167,7 @@ namespace Rennevio.Mobile.UI.Behaviors
                         float speed = distance / timeDiff;
                         // The slide continues in the direction between the last two samples.
                         float angle = DrawingSupport.AngleBetweenPoints(_secondLastMove, _lastMove);
-                        PointAnimation slideAnimation = new PointAnimation(sender, @"Position", new System.TimeSpan(0, 0, 0, 0, 1000));
+                        PointAnimation slideAnimation = new PointAnimation(sender, @"Position", new TimeSpan(0, 0, 0, 0, 1000));
 
                         // Travel distance grows with the square of speed: at 0.5 px/ms the element
                         // slides 1000 * 0.25 = 250 pixels. Axes not allowed by DragAxis are held,

@@ -175,7 +175,7 @@ namespace Rennevio.Mobile.UI.Controls
                 this.Font.Dispose();
 
             // Font size follows the button height; a 50-pixel button gets a 10-point font.
-            float fontSize = (float)this.Size.Height / 5.0f;
+            float fontSize = this.Size.Height / 5.0f;
             this.Font = new Font(FontFamily.GenericSansSerif, fontSize, FontStyle.Regular);
         }
     }

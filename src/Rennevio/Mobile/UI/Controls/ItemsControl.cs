@@ -16,8 +16,7 @@ namespace Rennevio.Mobile.UI.Controls
         /// </summary>
         public ItemsControl(IDrawingHost host) : base(host)
         {
-            var items = new ObservableList();
-            this.Items = items;
+            this.Items = new ObservableList();
             this.LayoutEngine = new StackLayout();
         }
 

@@ -30,11 +30,11 @@ namespace Rennevio.Mobile.UI.Controls
             int arrowWidth = (int)(12f * context.Graphics.DpiX / 96f);
             int margin = (int)(12f * context.Graphics.DpiX / 96f);
             int arrowHalfHeight = (int)(12f * context.Graphics.DpiY / 96f);
-            System.Drawing.Point[] points = new System.Drawing.Point[]
+            Point[] points = new Point[]
             {
-                new System.Drawing.Point(this.Size.Width - arrowWidth - margin, arrowHalfHeight),
-                new System.Drawing.Point(this.Size.Width - arrowWidth, this.Size.Height / 2),
-                new System.Drawing.Point(this.Size.Width - arrowWidth - margin , this.Size.Height - arrowHalfHeight)
+                new Point(this.Size.Width - arrowWidth - margin, arrowHalfHeight),
+                new Point(this.Size.Width - arrowWidth, this.Size.Height / 2),
+                new Point(this.Size.Width - arrowWidth - margin , this.Size.Height - arrowHalfHeight)
             };
 
             // The arrow points are built in element-local coordinates and must go through the

@@ -10,9 +10,9 @@ namespace Rennevio.Mobile.UI.Easings
         public float EasedValue(float actualValue)
         {
             if (actualValue < 0.5f)
-                return 0.5f - (float)Math.Cos((double)actualValue * Math.PI) * 0.5f;
+                return 0.5f - (float)Math.Cos(actualValue * Math.PI) * 0.5f;
             else
-                return (float)Math.Cos((double)actualValue * Math.PI) * -0.5f + 0.5f;
+                return (float)Math.Cos(actualValue * Math.PI) * -0.5f + 0.5f;
         }
     }
 }

@@ -14,11 +14,11 @@ namespace Rennevio.Mobile.UI.Primitives
 
         public int NumberOfSides { get; set; }
 
-        protected override System.Drawing.Point[] GeneratePoints()
+        protected override Point[] GeneratePoints()
         {
             // NumberOfSides must be positive. Zero gives an empty polygon, and a negative value
             // throws when the array is created.
-            Point[] points = new System.Drawing.Point[this.NumberOfSides];
+            Point[] points = new Point[this.NumberOfSides];
             float angle = 0.0F;
             // Vertices are spaced evenly: 6 sides gives 60-degree steps, starting at the
             // right-hand edge at angle 0.
@@ -30,7 +30,7 @@ namespace Rennevio.Mobile.UI.Primitives
 
             for (int i = 0; i < this.NumberOfSides; i++)
             {
-                points[i] = new System.Drawing.Point(this.RelativeCenter.X + (int)(widthRadius * System.Math.Cos(angle)), this.RelativeCenter.Y + (int)(heightRadius * System.Math.Sin(angle)));
+                points[i] = new Point(this.RelativeCenter.X + (int)(widthRadius * System.Math.Cos(angle)), this.RelativeCenter.Y + (int)(heightRadius * System.Math.Sin(angle)));
                 angle += angleAdvance;
             }
 

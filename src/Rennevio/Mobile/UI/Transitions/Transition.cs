@@ -67,7 +67,7 @@ namespace Rennevio.Mobile.UI.Transitions
             var compositeBitmap = new Bitmap(OldView.Size.Width, OldView.Size.Height);
             var newViewBitmap = new Bitmap(NewView.Size.Width, NewView.Size.Height);
 
-            var newViewBitmapGraphics = System.Drawing.Graphics.FromImage(newViewBitmap);
+            var newViewBitmapGraphics = Graphics.FromImage(newViewBitmap);
             // Clearing first gives transparent areas of the view a white backdrop, so stale pixels
             // do not show through.
             newViewBitmapGraphics.Clear(this.BackColor);
@@ -76,7 +76,7 @@ namespace Rennevio.Mobile.UI.Transitions
             NewView.Render(newViewGraphicsContext);
             
             var oldViewBitmap = new Bitmap(OldView.Size.Width, OldView.Size.Height);
-            var oldViewBitmapGraphics = System.Drawing.Graphics.FromImage(oldViewBitmap);
+            var oldViewBitmapGraphics = Graphics.FromImage(oldViewBitmap);
             oldViewBitmapGraphics.Clear(this.BackColor);
 
             var oldViewGraphicsContext = new GraphicsContext(oldViewBitmapGraphics, OldView);
@@ -85,10 +85,9 @@ namespace Rennevio.Mobile.UI.Transitions
             var screenGraphics = graphicsContext.Graphics;
 
             // create composite graphics target and use it to combine the two control states
-            using (var compositeGraphics = System.Drawing.Graphics.FromImage(compositeBitmap))
+            using (var compositeGraphics = Graphics.FromImage(compositeBitmap))
             {
                 var loopComplete = false;
-                var stepCount = 0;
 
                 var startTick = Environment.TickCount;
                 var startOffset = Point.Empty;
@@ -98,11 +97,9 @@ namespace Rennevio.Mobile.UI.Transitions
 
                 while (!loopComplete)
                 {
-                    stepCount++;
-
                     // Elapsed milliseconds over duration in milliseconds. A zero Duration gives
                     // infinity or NaN, and Min then clamps the result.
-                    var baseValue = (float)(Environment.TickCount - startTick)/((float) (this.Duration.Ticks / TimeSpan.TicksPerMillisecond));
+                    var baseValue = (float)(Environment.TickCount - startTick)/(this.Duration.Ticks / TimeSpan.TicksPerMillisecond);
                     
                     baseValue = Math.Min(baseValue, 1);
 
@@ -145,7 +142,7 @@ namespace Rennevio.Mobile.UI.Transitions
             set { _offset = value; }
         }
 
-        protected override void RenderFrame(System.Drawing.Graphics compositeGraphics, System.Drawing.Bitmap compositeBitmap, System.Drawing.Bitmap newViewBitmap, System.Drawing.Bitmap oldViewBitmap, Point startOffset, Brush backBrush, float adjustedValue)
+        protected override void RenderFrame(Graphics compositeGraphics, Bitmap compositeBitmap, Bitmap newViewBitmap, Bitmap oldViewBitmap, Point startOffset, Brush backBrush, float adjustedValue)
         {
             // At progress 0.5 with Offset.X -240, the old view is drawn at x = -120.
             var offset = new Point(
