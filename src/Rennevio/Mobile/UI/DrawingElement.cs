@@ -155,7 +155,7 @@ namespace Rennevio.Mobile.UI
                 context.Graphics.DrawImage(_retainedBitmap, origin.X, origin.Y);
             }
                
-            // We don't have a rerained bitmap, so render in real time.
+            // We don't have a retained bitmap, so render in real time.
             else
             {
                 var rct = TransformedBounds(context);

@@ -1,7 +1,7 @@
 namespace Rennevio.Mobile.UI
 {
     /// <summary>
-    /// Simple floating point local 
+    /// Simple floating point location
     /// </summary>
     public struct PointF
     {

@@ -32,7 +32,7 @@ namespace Rennevio.Mobile.UI.Behaviors
         private Point _lastMove;
 
         /// <summary>
-        /// Seconds last move position
+        /// Second-last move position
         /// </summary>
         private Point _secondLastMove;
 
@@ -42,7 +42,7 @@ namespace Rennevio.Mobile.UI.Behaviors
         private long _lastMoveTick;
 
         /// <summary>
-        /// Seconds last move update tick time, used in slide calculation
+        /// Second-last move update tick time, used in slide calculation
         /// </summary>
         private long _secondLastMoveTick;
 

@@ -25,7 +25,7 @@ namespace Rennevio.Mobile.UI.Controls
         private Brush _foreground;
 
         /// <summary>
-        /// Constuctor, setup font and foreground colour defaults
+        /// Constructor, setup font and foreground colour defaults
         /// </summary>
         public GlassButton()
         {

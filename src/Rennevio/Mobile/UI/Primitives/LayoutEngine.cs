@@ -26,14 +26,14 @@ namespace Rennevio.Mobile.UI.Primitives
         /// <summary>
         /// Measures the children.
         /// </summary>
-        /// <param name="children">THe children to measure.</param>
+        /// <param name="children">The children to measure.</param>
         /// <param name="availableSize">Size of the available.</param>
         /// <returns>The preferred size.</returns>
         public abstract Size MeasureChildren(IList<DrawingElement> children, Size availableSize);
         /// <summary>
         /// Layout the children.
         /// </summary>
-        /// <param name="children">The children to be layed out.</param>
+        /// <param name="children">The children to be laid out.</param>
         /// <param name="availableSize">Size of the available.</param>
         /// <returns>The preferred size.</returns>
         public abstract Size LayoutChildren(IList<DrawingElement> children, Size availableSize);
